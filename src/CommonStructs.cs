@@ -1,6 +1,4 @@
-using ZentaLor.Data.Balance;
 using ZentaLor.Data.Schema;
-using ZentaLor.Data.TiersModel;
 using ZentaLor.Root;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -4,10 +4,6 @@ using ZentaLor.Data.Schema;
 using ZentaLor.Data.Core;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
-using ZentaLor.Data.Intacts;
-using ZentaLor.Data.Models.AbonnementModel;
-using ZentaLor.Data.Models.Intacts;
-using DevExpress.Xpo;
 
 namespace ZentaLor.Data.Models.AssuranceModel
 {

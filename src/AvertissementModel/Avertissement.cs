@@ -5,8 +5,6 @@ using ZentaLor.Data.Core;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
-using ZentaLor.Data.Models.Intacts;
-using DevExpress.Xpo;
 
 namespace ZentaLor.Data.Models.AvertissementModel
 {

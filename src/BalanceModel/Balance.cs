@@ -2024,7 +2024,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 
 		[NotMapped]
 		[JsonIgnore]
-		public ArticlePrix CurrentPrices { get; set; }
+		public IArticlePrix CurrentPrices { get; set; }
 
 		[JsonIgnore]
 		[NotMapped]

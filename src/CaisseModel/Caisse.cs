@@ -4,11 +4,7 @@ using ZentaLor.Data.Schema;
 using ZentaLor.Data.Core;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
-using ZentaLor.Data.Intacts;
-using ZentaLor.Data.Models.AbonnementModel;
 using System.ComponentModel;
-using DevExpress.Xpo;
-using ZentaLor.Data.DataLayer;
 using ZentaLor.Data.Models.JournalModel;
 using ZentaLor.Root;
 

@@ -4,7 +4,6 @@ using ZentaLor.Data.Schema;
 using ZentaLor.Data.Core;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
-using DevExpress.Xpo;
 using ZentaLor.Data.Models.JournalModel;
 
 namespace ZentaLor.Data.Models.CaisseModel
@@ -73,7 +72,7 @@ namespace ZentaLor.Data.Models.CaisseModel
             // Any other Stat writes nothing.
             switch (j.Stat)
             {
-                case EntityStat.Neww:
+                case EntityStat.New:
                     TryInsertSoldeAsNew(uow, j); break;
                 case EntityStat.Modified:
                     TryInsertSoldeAsModifier(uow, j); break;

@@ -1,12 +1,7 @@
-using DevExpress.Data.Filtering;
 using Newtonsoft.Json;
 using ZentaLor.Data.Core;
 using ZentaLor.Data.Models.ArticleModel;
-using ZentaLor.Data.Models.ArticleStocksModel;
 using ZentaLor.Data.Models.CaisseModel;
-using ZentaLor.Data.Models.ChargeModel;
-using ZentaLor.Data.Models.CommandeModel;
-using ZentaLor.Data.Models.NegociationModel;
 using ZentaLor.Data.Models.TierModel;
 using ZentaLor.Data.Schema;
 using ZentaLor.Documents;
@@ -612,7 +607,7 @@ namespace ZentaLor.Data.Models.JournalModel
                 _ancienNouveauSoldeExp = value;
                 // Unlike the other helper properties, this one reports a change, so the UI is
                 // notified. It is not persisted.
-                AlterChanges();
+                AlertChanges(nameof(AncienNouveauSoldeExp));
             }
         }
         private string _ancienNouveauSoldeExp;

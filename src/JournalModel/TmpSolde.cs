@@ -67,7 +67,7 @@ namespace ZentaLor.Data.Models.JournalModel
     public class TmpSoldeHelper
     {
         /// <summary>
-        /// Only New, Modifier and Deleted entries write a row; any other state writes nothing.
+        /// Only New, Modified and Deleted entries write a row; any other state writes nothing.
         /// </summary>
         public static void InsertTmpSolde(UnitOfWork uow, Journal j)
         {
@@ -75,7 +75,7 @@ namespace ZentaLor.Data.Models.JournalModel
             {
                 case EntityStat.New:
                     TryInsertSoldeAsNew(uow, j); break;
-                case EntityStat.Modifier:
+                case EntityStat.Modified:
                     TryInsertSoldeAsModifier(uow, j); break;
                 case EntityStat.Deleted:
                     TryInsertSoldeAsDeleted(uow, j); break;

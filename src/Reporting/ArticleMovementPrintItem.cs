@@ -1,5 +1,4 @@
 using System;
-using ZentaLor.Data.Helper;
 
 namespace ZentaLor.Data.Models.Reporting
 {

@@ -1,4 +1,3 @@
-using ZentaLor.DataStore.Accessor;
 using System.Data.SqlClient;
 
 namespace ZentaLor.Data.Models.Reporting

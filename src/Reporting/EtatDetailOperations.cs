@@ -1,7 +1,5 @@
 using System;
-using ZentaLor.DataStore.Accessor;
 using System.Data.SqlClient;
-using ZentaLor.Data.Helper;
 
 namespace ZentaLor.Data.Models.Reporting
 {
