@@ -103,8 +103,9 @@ namespace ZentaLor.Data.Models.CaisseModel
         }
         private static void TryInsertSoldeAsModifier(UnitOfWork uow, Journal j)
         {
-            // Only base-info changes are posted; any other edit leaves the balance rows alone.
-            if (j.BaseInfoHasChanged)
+            // Only base-info or register changes are posted; any other edit leaves the balance
+            // rows alone.
+            if (j.BaseInfoHasChanged || j.CaisseID != j.Old_CaisseID)
             {
                 // First reverse the old amount on the old register, then post the new one. This
                 // stays correct when the register changed. Example: old 300 on register A, new 250

@@ -701,7 +701,7 @@ namespace ZentaLor.Data.Models.JournalModel
             }
 
             //Caisse Operation
-            if (Versement != Old_Versement || Reglement != Old_Reglement || Service != Old_Service || Charge != Old_Charge || CaisseID != Old_CaisseID)
+            if (Versement != Old_Versement || Reglement != Old_Reglement || Service != Old_Service || Charge != Old_Charge || CaisseID != Old_CaisseID || Stat == EntityStat.Deleted)
             {
                 TmpCaisseHelper.InsertTmpCaisse(uow, this);
             }

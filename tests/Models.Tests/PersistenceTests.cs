@@ -13,9 +13,8 @@ namespace ZentaLor.Models.Tests
         [Fact]
         public void TierIsInsertedUpdatedReadBackAndDeleted()
         {
-            using (var uow = new UnitOfWork())
+            using (var uow = Db.Open())
             {
-                uow.Open();
                 var tier = new Tier { RaisonSociale = "Acme", RaisonSocialeAr = "أكمي", MaxCredit = 1500, Etat104 = false };
                 tier.Save(uow);
                 Assert.True(tier.ID > 0);
@@ -40,9 +39,8 @@ namespace ZentaLor.Models.Tests
         [Fact]
         public void BaseEntityWithGeneratedKeyIsReadBack()
         {
-            using (var uow = new UnitOfWork())
+            using (var uow = Db.Open())
             {
-                uow.Open();
                 var stock = new TmpStock { ArticleID = 7, MagasinID = 2, Qte = 12.3456m };
                 stock.Save(uow);
                 var loaded = uow.Query<TmpStock>("SELECT * FROM TmpStock WHERE ID = @p0", stock.ID).Single();
@@ -53,13 +51,12 @@ namespace ZentaLor.Models.Tests
         [Fact]
         public void LoadedJournalSnapshotsItsOldValues()
         {
-            using (var uow = new UnitOfWork())
+            using (var uow = Db.Open())
             {
-                uow.Open();
-                var journal = new Journal { CaisseID = 3, Vente = 100, Versement = 40 };
+                var journal = new Journal { CaisseID = 3, Vente = 100, Achat = 40 };
                 journal.Save(uow);
                 var loaded = uow.Query<Journal>("SELECT * FROM JournalInfo INF JOIN Journal T ON T.ID = INF.ID WHERE T.ID = @p0", journal.ID).Single();
-                Assert.Equal((3, 100m, 40m), (loaded.Old_CaisseID, loaded.Old_Vente, loaded.Old_Versement));
+                Assert.Equal((3, 100m, 40m), (loaded.Old_CaisseID, loaded.Old_Vente, loaded.Old_Achat));
                 Assert.False(loaded.BaseInfoHasChanged);
             }
         }
