@@ -27,7 +27,7 @@ namespace ZentaLor.Qte
     }
 
     /// <summary>
-    /// Unit of measure shown with a quantity; the expressions do not use it yet.
+    /// Unit of measure passed with a quantity; the expressions are written the same without it.
     /// </summary>
     public class UniteMesureItem { }
 

@@ -30,10 +30,13 @@ namespace ZentaLor.Data.Core
         {
             RuntimeHelpers.RunClassConstructor(type.TypeHandle);
             var info = this[type.Name];
-            if (!info.Created)
+            lock (info)
             {
-                info.Schema.Create(uow);
-                info.Created = true;
+                if (!info.Created)
+                {
+                    info.Schema.Create(uow);
+                    info.Created = true;
+                }
             }
             return info;
         }
