@@ -20,10 +20,10 @@ namespace ZentaLor.Models.Tests
         {
             using (var uow = Db.Open())
             {
-                var echeance = new JournalExtEcheance { TierID = 9101, DocumentID = 55, CaisseID = 4, Regularisee = true, Montant = 200 };
+                var echeance = new JournalExtEcheance { TierID = 9101, DocumentID = 55, CaisseID = 9104, Regularisee = true, Montant = 200 };
                 echeance.Save(uow);
                 var entry = Entry(uow, echeance.JournalID);
-                Assert.Equal((200m, 9101, 55, 4, (byte)Document.TypeDocument.Comptable, (byte)Compta.TypeOperation.Versement),
+                Assert.Equal((200m, 9101, 55, 9104, (byte)Document.TypeDocument.Comptable, (byte)Compta.TypeOperation.Versement),
                     (entry.Versement, entry.TierID, entry.DocumentID, entry.CaisseID, entry.TypeDocument, entry.SubTypeDocument));
                 Assert.Equal(-200m, Db.TierSolde(uow, 9101));
 
@@ -49,17 +49,17 @@ namespace ZentaLor.Models.Tests
         {
             using (var uow = Db.Open())
             {
-                var settled = new JournalExtEcheance { TierID = 9102, CaisseID = 4, Regularisee = true, Montant = 10 };
-                var open = new JournalExtEcheance { TierID = 9102, CaisseID = 6 };
+                var settled = new JournalExtEcheance { TierID = 9102, CaisseID = 9104, Regularisee = true, Montant = 10 };
+                var open = new JournalExtEcheance { TierID = 9102, CaisseID = 9106 };
                 settled.Save(uow);
                 open.Save(uow);
                 var entry = Entry(uow, settled.JournalID);
-                entry.CaisseID = 5;
+                entry.CaisseID = 9105;
                 entry.Save(uow);
 
                 var sql = "SELECT * FROM JournalExtEcheance WHERE ID = @p0";
-                Assert.Equal(5, uow.Query<JournalExtEcheance>(sql, settled.ID).Single().CaisseID);
-                Assert.Equal(6, uow.Query<JournalExtEcheance>(sql, open.ID).Single().CaisseID);
+                Assert.Equal(9105, uow.Query<JournalExtEcheance>(sql, settled.ID).Single().CaisseID);
+                Assert.Equal(9106, uow.Query<JournalExtEcheance>(sql, open.ID).Single().CaisseID);
             }
         }
 
