@@ -13,6 +13,12 @@ namespace ZentaLor.Data.Models.JournalModel
     /// </summary>
     public class JournalExtBanque : BaseEntity
     {
+        static JournalExtBanque()
+        {
+            TablesMetaInfoRepository.Default[nameof(JournalExtBanque)].Command = DbFactory.Default.CreateRowCommand<JournalExtBanque>();
+            TablesMetaInfoRepository.Default[nameof(JournalExtBanque)].Schema = DbFactory.Default.CreateSchema<JournalExtBanque>();
+        }
+
         #region Ctor
         private int _ID = 0;
         private DateTime _dateAvis = DateTime.Now;

@@ -49,6 +49,23 @@ namespace ZentaLor.Models.Tests
         }
 
         [Fact]
+        public void JournalExtBanqueWithGivenKeyIsSavedReadBackAndDeleted()
+        {
+            using (var uow = Db.Open())
+            {
+                var banque = new JournalExtBanque { ID = 9040, NumCheque = "CH-0012", NumCompte = "0012345", TaxeBanque = 1.25m, ChequeRendu = true };
+                banque.Save(uow);
+                var sql = "SELECT * FROM JournalExtBanque WHERE ID = @p0";
+                var loaded = uow.Query<JournalExtBanque>(sql, 9040).Single();
+                Assert.Equal(("CH-0012", "0012345", 1.25m, true), (loaded.NumCheque, loaded.NumCompte, loaded.TaxeBanque, loaded.ChequeRendu));
+
+                loaded.MarkAsDelete();
+                loaded.Save(uow);
+                Assert.Empty(uow.Query<JournalExtBanque>(sql, 9040));
+            }
+        }
+
+        [Fact]
         public void LoadedJournalSnapshotsItsOldValues()
         {
             using (var uow = Db.Open())
