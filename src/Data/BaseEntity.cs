@@ -22,7 +22,7 @@ namespace ZentaLor.Data
         public EntityStat Stat { get; private set; } = EntityStat.New;
 
         /// <summary>
-        /// Stores the value and reports the change; the setters compare before calling it.
+        /// Stores the value and reports the change without comparing; the setters that need it compare first.
         /// </summary>
         protected void SetPropertyValue<T>(string propertyName, ref T field, T value)
         {
