@@ -1721,10 +1721,8 @@ namespace ZentaLor.Data.Models.BalanceModel
 					{
 						Clear_EditedQteExpression();
 						MessageViewer.RaiseError("", Msg.StockOut);
+						return;
 					}
-					// Even after an out-of-stock error has cleared the quantities, the code still
-					// goes on to recompute them from StockDisponible - qte. The van fields are
-					// then set from the typed expression.
 					QteHelper.Default.TryDetectCoulissageFormQte(StockDisponible - qte, _qteUniteParPalette, _qtePieceParUnite, out _qtePalette, out _qteUnite, out _qtePiece);
 					_qtePalette = Math.Round(_qtePalette, 3);
 					_qteUnite = Math.Round(_qteUnite, 3);

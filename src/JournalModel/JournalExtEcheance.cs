@@ -78,21 +78,17 @@ namespace ZentaLor.Data.Models.JournalModel
             {
                 if (JournalID > 0)
                 {
-                    // The lookup and delete use a separate unit of work, not the caller's uow, so
-                    // the delete is committed apart from this row.
-                    using (UnitOfWork u = new UnitOfWork())
-                    {
-                        u.Open();
-                        var j = u.Query<Journal>(string.Format("SELECT * FROM JournalInfo INF JOIN Journal T ON T.ID =INF.ID WHERE T.ID ={0}", JournalID)).FirstOrDefault();
-                        if (j != null)
-                        {//Delete
-                            j.MarkAsDelete();
-                            EntityHelper.Save(j, u);
-                        }
-                        // Reset even when the entry was not found, so the row never keeps pointing
-                        // at a missing journal.
-                        JournalID = -1;
+                    // The lookup and delete use the caller's uow, so the delete is committed with
+                    // this row.
+                    var j = uow.Query<Journal>(string.Format("SELECT * FROM JournalInfo INF JOIN Journal T ON T.ID =INF.ID WHERE T.ID ={0}", JournalID)).FirstOrDefault();
+                    if (j != null)
+                    {//Delete
+                        j.MarkAsDelete();
+                        EntityHelper.Save(j, uow);
                     }
+                    // Reset even when the entry was not found, so the row never keeps pointing
+                    // at a missing journal.
+                    JournalID = -1;
                 }
             }
             else

@@ -154,10 +154,6 @@ namespace ZentaLor.Data.Models.Reporting
 
         public int TierID { get; set; }
         public string RaisonSociale { get; set; }
-        /// <summary>
-        /// Typed DateTime, unlike RaisonSociale; whatever fills this row must supply a date value
-        /// here.
-        /// </summary>
-        public DateTime RaisonSocialeAr { get; set; }
+        public string RaisonSocialeAr { get; set; }
     }
 }

@@ -118,6 +118,7 @@ namespace ZentaLor.Models.Tests
 
                 line.EditedQteResteExpression = "6U";
                 Assert.Equal(new[] { Msg.StockOut }, messages.Texts);
+                Assert.Equal((0m, 0m, 0m, ""), (line.Qte, line.QteReste, line.ExtVan.QteUnite, line.EditedQteResteExpression));
                 line.ExtVan.QteUnite = 6;
                 Assert.False(line.ResetQteFromReste());
                 Assert.Equal((0m, 0m), (line.Qte, line.QteReste));
