@@ -40,7 +40,7 @@ namespace ZentaLor.Data.Models.AgentModel
         static Agent()
         {
             TablesMetaInfoRepository.Default["Agent"].Command = DbFactory.Default.CreateRowCommand<Agent>();
-            TablesMetaInfoRepository.Default["Agent"].Schema = (ITableSchema)DbFactory.Default.CreateSchema<Agent>();
+            TablesMetaInfoRepository.Default["Agent"].Schema = DbFactory.Default.CreateSchema<Agent>();
         }
         /// <summary>
         /// 255 sets all eight bits, so a new agent starts with access to every folder.

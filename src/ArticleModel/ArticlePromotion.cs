@@ -20,7 +20,7 @@ namespace ZentaLor.Data.Models.ArticleModel
             // Both entries are keyed by the literal "ArticlePromotion", so renaming the class does
             // not rename the metadata key.
             TablesMetaInfoRepository.Default["ArticlePromotion"].Command = DbFactory.Default.CreateRowCommand<ArticlePromotion>();
-            TablesMetaInfoRepository.Default["ArticlePromotion"].Schema = (ITableSchema)DbFactory.Default.CreateSchema<ArticlePromotion>();
+            TablesMetaInfoRepository.Default["ArticlePromotion"].Schema = DbFactory.Default.CreateSchema<ArticlePromotion>();
         }
         private int _ID = -1;
         [PrimaryKey(AutoGenerate = true)]

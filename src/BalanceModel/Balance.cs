@@ -1095,7 +1095,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			// The row command and schema are registered once per type, before any Balance is used.
 			TablesMetaInfoRepository.Default["Balance"].Command = DbFactory.Default.CreateRowCommand<Balance>();
-			TablesMetaInfoRepository.Default["Balance"].Schema = (ITableSchema)DbFactory.Default.CreateSchema<Balance>();
+			TablesMetaInfoRepository.Default["Balance"].Schema = DbFactory.Default.CreateSchema<Balance>();
 		}
 
 		public void ClearQte()

@@ -48,7 +48,7 @@ namespace ZentaLor.Data.Models.BalanceModel
         /// Registers the row command and schema for this table in the shared repository when the
         /// type is first used. Entity code that runs before that first use will find no metadata.
         /// </summary>
-        static BalanceExtCorrectionStock() { TablesMetaInfoRepository.Default[nameof(BalanceExtCorrectionStock)].Command = DbFactory.Default.CreateRowCommand<BalanceExtCorrectionStock>();TablesMetaInfoRepository.Default[nameof(BalanceExtCorrectionStock)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<BalanceExtCorrectionStock>(); }
+        static BalanceExtCorrectionStock() { TablesMetaInfoRepository.Default[nameof(BalanceExtCorrectionStock)].Command = DbFactory.Default.CreateRowCommand<BalanceExtCorrectionStock>();TablesMetaInfoRepository.Default[nameof(BalanceExtCorrectionStock)].Schema = DbFactory.Default.CreateSchema<BalanceExtCorrectionStock>(); }
 
 
         private int _ID;
@@ -75,7 +75,7 @@ namespace ZentaLor.Data.Models.BalanceModel
     [TableIDEntity(63)]
     public class BalanceExtNumLot : BaseEntity, IID
     {
-        static BalanceExtNumLot() { TablesMetaInfoRepository.Default[nameof(BalanceExtNumLot)].Command = DbFactory.Default.CreateRowCommand<BalanceExtNumLot>();TablesMetaInfoRepository.Default[nameof(BalanceExtNumLot)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<BalanceExtNumLot>(); }
+        static BalanceExtNumLot() { TablesMetaInfoRepository.Default[nameof(BalanceExtNumLot)].Command = DbFactory.Default.CreateRowCommand<BalanceExtNumLot>();TablesMetaInfoRepository.Default[nameof(BalanceExtNumLot)].Schema = DbFactory.Default.CreateSchema<BalanceExtNumLot>(); }
 
 
         private int _ID;
@@ -113,7 +113,7 @@ namespace ZentaLor.Data.Models.BalanceModel
     public class BalanceExtFacilite : BaseEntity, IID
     {
         #region Static
-        static BalanceExtFacilite() { TablesMetaInfoRepository.Default[nameof(BalanceExtFacilite)].Command = DbFactory.Default.CreateRowCommand<BalanceExtFacilite>(); TablesMetaInfoRepository.Default[nameof(BalanceExtFacilite)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<BalanceExtFacilite>(); }
+        static BalanceExtFacilite() { TablesMetaInfoRepository.Default[nameof(BalanceExtFacilite)].Command = DbFactory.Default.CreateRowCommand<BalanceExtFacilite>(); TablesMetaInfoRepository.Default[nameof(BalanceExtFacilite)].Schema = DbFactory.Default.CreateSchema<BalanceExtFacilite>(); }
 
         #endregion
         #region Fields
@@ -147,7 +147,7 @@ namespace ZentaLor.Data.Models.BalanceModel
     public class BalanceExtVan : BaseEntity, ZentaLor.Qte.IQte, IID
     {
         #region Static
-        static BalanceExtVan() { TablesMetaInfoRepository.Default[nameof(BalanceExtVan)].Command = DbFactory.Default.CreateRowCommand<BalanceExtVan>(); TablesMetaInfoRepository.Default[nameof(BalanceExtVan)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<BalanceExtVan>(); }
+        static BalanceExtVan() { TablesMetaInfoRepository.Default[nameof(BalanceExtVan)].Command = DbFactory.Default.CreateRowCommand<BalanceExtVan>(); TablesMetaInfoRepository.Default[nameof(BalanceExtVan)].Schema = DbFactory.Default.CreateSchema<BalanceExtVan>(); }
 
         #endregion
         /// <summary>
@@ -232,7 +232,7 @@ namespace ZentaLor.Data.Models.BalanceModel
     public class TraceBalance:LiteEntityAuto
     {
         #region Static
-        static TraceBalance() { TablesMetaInfoRepository.Default[nameof(TraceBalance)].Command = DbFactory.Default.CreateRowCommand<TraceBalance>(); TablesMetaInfoRepository.Default[nameof(TraceBalance)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<TraceBalance>(); }
+        static TraceBalance() { TablesMetaInfoRepository.Default[nameof(TraceBalance)].Command = DbFactory.Default.CreateRowCommand<TraceBalance>(); TablesMetaInfoRepository.Default[nameof(TraceBalance)].Schema = DbFactory.Default.CreateSchema<TraceBalance>(); }
 
         #endregion
         #region Fields

@@ -101,7 +101,7 @@ namespace ZentaLor.Data.Models.BalanceModel
     public class StockPoint : BaseEntity, IID
     {
         #region Static
-        static StockPoint() { TablesMetaInfoRepository.Default[nameof(StockPoint)].Command = DbFactory.Default.CreateRowCommand<StockPoint>(); TablesMetaInfoRepository.Default[nameof(StockPoint)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<StockPoint>(); }
+        static StockPoint() { TablesMetaInfoRepository.Default[nameof(StockPoint)].Command = DbFactory.Default.CreateRowCommand<StockPoint>(); TablesMetaInfoRepository.Default[nameof(StockPoint)].Schema = DbFactory.Default.CreateSchema<StockPoint>(); }
 
         #endregion
         #region Fields       
@@ -176,7 +176,7 @@ namespace ZentaLor.Data.Models.BalanceModel
     public class TmpStock : BaseEntity, IID
     {
         #region Static
-        static TmpStock() { TablesMetaInfoRepository.Default[nameof(TmpStock)].Command = DbFactory.Default.CreateRowCommand<TmpStock>(); TablesMetaInfoRepository.Default[nameof(TmpStock)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<TmpStock>(); }
+        static TmpStock() { TablesMetaInfoRepository.Default[nameof(TmpStock)].Command = DbFactory.Default.CreateRowCommand<TmpStock>(); TablesMetaInfoRepository.Default[nameof(TmpStock)].Schema = DbFactory.Default.CreateSchema<TmpStock>(); }
 
         #endregion
         #region Fields       

@@ -23,7 +23,7 @@ namespace ZentaLor.Data.Models.DocumentModel
             // Command and schema are built from this type's own members, so adding or removing a
             // property changes what they cover.
             Core.TablesMetaInfoRepository.Default[nameof(Transport)].Command = DbFactory.Default.CreateRowCommand<Transport>();
-            Core.TablesMetaInfoRepository.Default[nameof(Transport)].Schema = (ITableSchema)DbFactory.Default.CreateSchema<Transport>();
+            Core.TablesMetaInfoRepository.Default[nameof(Transport)].Schema = DbFactory.Default.CreateSchema<Transport>();
         }
 
         private int _ID;
