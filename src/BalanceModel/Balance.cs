@@ -123,14 +123,11 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				// Bit flags packed into BalanceRecordInfo: 1 percentage discount, 2 free unit, 4
-				// return, 8 quantity changed, 16 price changed, 32 discount applied, 64 fractional
-				// quantity allowed.
-				return (BalanceRecordInfo & 2) == 2;
+				return (BalanceRecordInfo & (int)BalanceRecordOptions.UniteGratuit) != 0;
 			}
 			set
 			{
-				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)2, value);
+				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)BalanceRecordOptions.UniteGratuit, value);
 			}
 		}
 
@@ -140,11 +137,11 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				return (BalanceRecordInfo & 4) == 4;
+				return (BalanceRecordInfo & (int)BalanceRecordOptions.Retour) != 0;
 			}
 			set
 			{
-				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)4, value);
+				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)BalanceRecordOptions.Retour, value);
 			}
 		}
 
@@ -154,11 +151,11 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				return (BalanceRecordInfo & 1) == 1;
+				return (BalanceRecordInfo & (int)BalanceRecordOptions.RemiseEnPourcentage) != 0;
 			}
 			set
 			{
-				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)1, value);
+				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)BalanceRecordOptions.RemiseEnPourcentage, value);
 			}
 		}
 
@@ -168,11 +165,11 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				return (BalanceRecordInfo & 8) == 8;
+				return (BalanceRecordInfo & (int)BalanceRecordOptions.QteChanged) != 0;
 			}
 			set
 			{
-				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)8, value);
+				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)BalanceRecordOptions.QteChanged, value);
 			}
 		}
 
@@ -182,11 +179,11 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				return (BalanceRecordInfo & 16) == 16;
+				return (BalanceRecordInfo & (int)BalanceRecordOptions.PrixChanged) != 0;
 			}
 			set
 			{
-				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)16, value);
+				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)BalanceRecordOptions.PrixChanged, value);
 			}
 		}
 
@@ -196,11 +193,11 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				return (BalanceRecordInfo & 32) == 32;
+				return (BalanceRecordInfo & (int)BalanceRecordOptions.RemiseAppliquee) != 0;
 			}
 			set
 			{
-				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)32, value);
+				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)BalanceRecordOptions.RemiseAppliquee, value);
 			}
 		}
 
@@ -210,11 +207,11 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				return (BalanceRecordInfo & 64) == 64;
+				return (BalanceRecordInfo & (int)BalanceRecordOptions.QteCanSplited) != 0;
 			}
 			set
 			{
-				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)64, value);
+				BalanceRecordInfo = BitwiseHelper.GetValue(BalanceRecordInfo, (byte)BalanceRecordOptions.QteCanSplited, value);
 			}
 		}
 
@@ -1511,9 +1508,9 @@ namespace ZentaLor.Data.Models.BalanceModel
 				// Leaving price type 7 (price entered per carton) switches back to the default
 				// type and drops the detected carton amount. This happens before the comparison,
 				// so it applies even when the price does not change.
-				if (TypePrix == 7)
+				if (TypePrix == (byte)ZentaLor.Documents.TypePrix.TypePrixMontantU)
 				{
-					TypePrix = 0;
+					TypePrix = (byte)ZentaLor.Documents.TypePrix.Defaut;
 					priceFromMontantUnit = false;
 					_detectedMontant = 0m;
 				}
@@ -1521,9 +1518,9 @@ namespace ZentaLor.Data.Models.BalanceModel
 				{
 					EditedPrixChanged = true;
 					Prix = value;
-					if (TypePrix == 7)
+					if (TypePrix == (byte)ZentaLor.Documents.TypePrix.TypePrixMontantU)
 					{
-						TypePrix = 0;
+						TypePrix = (byte)ZentaLor.Documents.TypePrix.Defaut;
 						priceFromMontantUnit = false;
 						_detectedMontant = 0m;
 					}
@@ -1900,9 +1897,9 @@ namespace ZentaLor.Data.Models.BalanceModel
 			get
 			{
 				TypePrix typePrix = (TypePrix)TypePrix;
-				// The unsigned subtraction is true only for price types 3 and 4. Those edit the
-				// carton quantity; every other type edits pieces.
-				if ((uint)((int)typePrix - 3) <= 1u)
+				// The unit and wholesale price types edit the carton quantity; every other type
+				// edits pieces.
+				if (typePrix == ZentaLor.Documents.TypePrix.TypePrixU || typePrix == ZentaLor.Documents.TypePrix.TypePrixGros)
 				{
 					return _qteUnite;
 				}
@@ -1911,7 +1908,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 			set
 			{
 				TypePrix typePrix = (TypePrix)TypePrix;
-				if ((uint)((int)typePrix - 3) <= 1u)
+				if (typePrix == ZentaLor.Documents.TypePrix.TypePrixU || typePrix == ZentaLor.Documents.TypePrix.TypePrixGros)
 				{
 					EditedQteUnite = value;
 				}
@@ -2007,7 +2004,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 				{
 					Prix = Math.Round(_detectedMontant / QtePieceParUnite, 2);
 					priceFromMontantUnit = true;
-					TypePrix = 7;
+					TypePrix = (byte)ZentaLor.Documents.TypePrix.TypePrixMontantU;
 				}
 				else
 				{
@@ -2047,7 +2044,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 			NumLotID_OldValue = NumLotID;
 			// Price type 7 lines are reloaded so that EditedUnitePrice returns the stored carton
 			// amount.
-			if (TypePrix == 7)
+			if (TypePrix == (byte)ZentaLor.Documents.TypePrix.TypePrixMontantU)
 			{
 				priceFromMontantUnit = true;
 			}
