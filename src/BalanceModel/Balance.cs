@@ -1117,14 +1117,14 @@ namespace ZentaLor.Data.Models.BalanceModel
 
 		public bool ResetQteFromReste()
 		{
-			decimal num = StockDisponible - QteReste;
-			if (num >= 0m)
+			decimal qteChargee = StockDisponible - QteReste;
+			if (qteChargee >= 0m)
 			{
 				// The quantity loaded on the line becomes the available stock minus what remains
 				// in the van. That difference is split into palettes, cartons and pieces and
 				// written to the fields without change notification. For example, with a stock of
 				// 50 and 12 remaining, the line holds 38.
-				QteHelper.Default.TryDetectCoulissageFormQte(num, _qteUniteParPalette, _qtePieceParUnite, out _qtePalette, out _qteUnite, out _qtePiece);
+				QteHelper.Default.TryDetectCoulissageFormQte(qteChargee, _qteUniteParPalette, _qtePieceParUnite, out _qtePalette, out _qteUnite, out _qtePiece);
 				return true;
 			}
 			// A remainder larger than the stock clears both the line quantities and the van
@@ -1443,14 +1443,14 @@ namespace ZentaLor.Data.Models.BalanceModel
 
 		[NotMapped]
 		[JsonIgnore]
-		public string ResultQteExpression => QteHelper.Default.GetQteExpression(EditedQtePalette, QteUniteParPalette, EditedQteUnite, QtePieceParUnite, EditedQtePiece, (UniteMesureItem)null, Globals.isArabic);
+		public string ResultQteExpression => QteHelper.Default.GetQteExpression(EditedQtePalette, QteUniteParPalette, EditedQteUnite, QtePieceParUnite, EditedQtePiece, null, Globals.isArabic);
 
 		/// <summary>
 		/// The remainder shown is the available stock minus the line quantity, in pieces.
 		/// </summary>
 		[NotMapped]
 		[JsonIgnore]
-		public string ResteQteExpression => QteHelper.Default.GetQteExpression(StockDisponible - Qte, QteUniteParPalette, QtePieceParUnite, (UniteMesureItem)null, Globals.isArabic);
+		public string ResteQteExpression => QteHelper.Default.GetQteExpression(StockDisponible - Qte, QteUniteParPalette, QtePieceParUnite, null, Globals.isArabic);
 
 		[NotMapped]
 		[JsonIgnore]
@@ -1458,32 +1458,31 @@ namespace ZentaLor.Data.Models.BalanceModel
 		{
 			get
 			{
-				byte[] array = null;
 				if (TypeProduit == 3)
 				{
-					return array = ImagesBytes.Service_16;
+					return ImagesBytes.Service_16;
 				}
 				if (StockDisponible > 0m && StockDisponible > SeuilNotification)
 				{
-					array = ImagesBytes.Stock_Ok;
+					return ImagesBytes.Stock_Ok;
 				}
 				else if (StockDisponible > 0m && StockDisponible > SeuilAlerte)
 				{
-					array = ImagesBytes.Stock_Notif;
+					return ImagesBytes.Stock_Notif;
 				}
 				else if (StockDisponible > 0m)
 				{
-					array = ImagesBytes.Stock_Alert;
+					return ImagesBytes.Stock_Alert;
 				}
 				else if (StockDisponible == 0m)
 				{
-					array = ImagesBytes.Stock_Plat;
+					return ImagesBytes.Stock_Plat;
 				}
 				else if (StockDisponible < 0m)
 				{
-					array = ImagesBytes.Exclamation_Red_16;
+					return ImagesBytes.Exclamation_Red_16;
 				}
-				return array;
+				return null;
 			}
 		}
 
@@ -1566,7 +1565,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 				}
 				// The whole line quantity, with the new palette count, must not exceed
 				// Globals.MAX_QTE. If it does, the edit is dropped.
-				if (QteHelper.Default.GetQte(value, QteUniteParPalette, QteUnite, QtePieceParUnite, QtePiece) > (decimal)Globals.MAX_QTE)
+				if (QteHelper.Default.GetQte(value, QteUniteParPalette, QteUnite, QtePieceParUnite, QtePiece) > Globals.MAX_QTE)
 				{
 					MessageViewer.RaiseError("", Msg.MaxQte);
 					return;
@@ -1654,12 +1653,12 @@ namespace ZentaLor.Data.Models.BalanceModel
 						SetPropertyValue("EditedQteExpression", ref _editedQteExpression, value);
 						if (editedQteType == EditedQteType.VanDechargemet && ExtVan != null)
 						{
-							decimal num = StockDisponible - Qte;
-							QteHelper.Default.TryDetectCoulissageFormQte(num, _qteUniteParPalette, _qtePieceParUnite, out var palette2, out var unit2, out var piece2);
-							ExtVan.Qte = num;
-							ExtVan.QteUnite = unit2;
-							ExtVan.QtePiece = piece2;
-							ExtVan.QtePalette = palette2;
+							decimal reste = StockDisponible - Qte;
+							QteHelper.Default.TryDetectCoulissageFormQte(reste, _qteUniteParPalette, _qtePieceParUnite, out var palette, out var unit, out var piece);
+							ExtVan.Qte = reste;
+							ExtVan.QteUnite = unit;
+							ExtVan.QtePiece = piece;
+							ExtVan.QtePalette = palette;
 						}
 					}
 					else
@@ -1695,7 +1694,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 			{
 				// Only works while a van extension is attached. An unchanged expression is
 				// ignored.
-				if (ExtVan == null || !(_editedQteResteExpression != value))
+				if (ExtVan == null || _editedQteResteExpression == value)
 				{
 					return;
 				}
@@ -1767,7 +1766,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 				{
 					value = Math.Round(value, 3);
 				}
-				if (QteHelper.Default.GetQte(QtePalette, QteUniteParPalette, value, QtePieceParUnite, QtePiece) > (decimal)Globals.MAX_QTE)
+				if (QteHelper.Default.GetQte(QtePalette, QteUniteParPalette, value, QtePieceParUnite, QtePiece) > Globals.MAX_QTE)
 				{
 					MessageViewer.RaiseError("", Msg.MaxQte);
 					return;
@@ -1835,7 +1834,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 				{
 					value = Math.Round(value, 3);
 				}
-				if (QteHelper.Default.GetQte(QtePalette, QteUniteParPalette, QteUnite, QtePieceParUnite, value) > (decimal)Globals.MAX_QTE)
+				if (QteHelper.Default.GetQte(QtePalette, QteUniteParPalette, QteUnite, QtePieceParUnite, value) > Globals.MAX_QTE)
 				{
 					MessageViewer.RaiseError("", Msg.MaxQte);
 					return;
@@ -1963,7 +1962,7 @@ namespace ZentaLor.Data.Models.BalanceModel
 			set
 			{
 				RemiseEnPourcentage = true;
-				if (!(_remise_P == value))
+				if (_remise_P != value)
 				{
 					if (value > 100m)
 					{
