@@ -15,7 +15,7 @@ namespace ZentaLor.Data.Models
     public delegate void CreateEntityEvent(Entity entity);
 
     [Flags]
-    public enum ClasseurEnum111
+    public enum ClasseurEnum
     {
         Classeur_1 = 1,
         Classeur_2 = 2,

@@ -111,9 +111,9 @@ namespace ZentaLor.Data.Models.JournalModel
                 // The sign of Montant picks the operation type: a positive amount is a deposit,
                 // zero or negative an expense. Versement still receives the signed amount as is.
                 if (_montant>0)
-                    this.Journal.SubTypeDocument = (int)Compta.TypeOperation.Versement;
+                    this.Journal.SubTypeDocument = (byte)Compta.TypeOperation.Versement;
                 else
-                    this.Journal.SubTypeDocument = (int)Compta.TypeOperation.Depense;
+                    this.Journal.SubTypeDocument = (byte)Compta.TypeOperation.Depense;
                 this.Journal.Versement = Montant;
                 this.Journal.DateOperation = DateOperation;
                 this.Journal.CaisseID = CaisseID;
@@ -409,7 +409,7 @@ namespace ZentaLor.Data.Models.JournalModel
             j.TierID = TierID;
             j.DocumentID = DocumentID;
             j.TypeDocument = (byte)Document.TypeDocument.Comptable;
-            j.SubTypeDocument = (int) Compta.TypeOperation.Versement;
+            j.SubTypeDocument = (byte)Compta.TypeOperation.Versement;
             j.CaisseID = CaisseID;
             j.Versement = Montant;
             return j;

@@ -257,7 +257,7 @@ namespace ZentaLor.Data.Models.TierModel
         /// </summary>
         public DeletedRowTrace ToDeletedTrace()
         {
-            return new DeletedRowTrace((byte)3, this.ID, this.RaisonSociale, this.RaisonSocialeAr);
+            return new DeletedRowTrace(3, this.ID, this.RaisonSociale, this.RaisonSocialeAr);
         }
 
         /// <summary>
