@@ -19,7 +19,7 @@ namespace ZentaLor.Data.Models.JournalModel
             TablesMetaInfoRepository.Default[nameof(JournalExtBanque)].Schema = DbFactory.Default.CreateSchema<JournalExtBanque>();
         }
 
-        #region Ctor
+        #region Fields
         private int _ID = 0;
         private DateTime _dateAvis = DateTime.Now;
         private int _typeOperation;

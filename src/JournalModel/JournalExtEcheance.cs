@@ -28,7 +28,7 @@ namespace ZentaLor.Data.Models.JournalModel
             TablesMetaInfoRepository.Default["JournalExtEcheance"].Schema = DbFactory.Default.CreateSchema<JournalExtEcheance>();
         }
        
-        #region ctor
+        #region Fields
         private int _ID;
         private int _V;
         private byte _typeEcheance;

@@ -22,7 +22,7 @@ namespace ZentaLor.Data.Models.JournalModel
             TablesMetaInfoRepository.Default["TmpSolde"].Schema = DbFactory.Default.CreateSchema<TmpSolde>();
         }
         
-        #region ctor
+        #region Fields
         private int _ID;
         private decimal _solde;
         private int _tierID = -1;
